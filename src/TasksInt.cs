@@ -165,7 +165,7 @@ public class TasksInt : MonoBehaviour {
 			for (int z = 0; z < maxTasks; ++z) {
 				if (check_li[z]) continue;
 				++iter_num;
-				if (iter_num == need_num - 1) {
+				if (iter_num == need_num) {
 					check_li[z] = true;
 					save_num = z;
 					break;

@@ -8,9 +8,9 @@ public class circle_mesh : MonoBehaviour {
 	void Awake () {
 		Mesh my_mesh = new Mesh ();
 		my_mesh.name = "Scripted_circle";
-		// This is integer division, so num 6 gives 60 and num 7 gives 51. num 0 throws
-		// DivideByZeroException.
-		float n = 360 / num;
+		// The step between rim vertices, divided in float so that num 7 gives equal sides of
+		// about 51.43 degrees.
+		float n = 360f / num;
 		float angle = 0.0f;
 		Debug.Log (n);
 		Debug.Log (Mathf.Cos (angle));

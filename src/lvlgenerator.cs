@@ -516,7 +516,7 @@ public class lvlgenerator : MonoBehaviour {
 		audio.Play();
 		ReadPars();
 		if (Application.loadedLevelName == "tutorial") {
-			grades[0] = 0;
+			grades[0] = 1;
 			grades[1] = 0;
 			grades[2] = 0;
 		}
@@ -531,7 +531,7 @@ public class lvlgenerator : MonoBehaviour {
 		GameObject go = GameObject.FindGameObjectWithTag("shield");
 		HideObj bfly = (HideObj) go.GetComponent("HideObj");
 		// The shield lasts 10 s per level of grades[1]. Hits and lives below are taken straight
-		// from grades[0] and grades[2], so all three start at zero in the tutorial.
+		// from grades[0] and grades[2], so the tutorial starts with one hit and no shield or lives.
 		bfly.timer = 10*grades[1];
 		spheretimer = bfly.timer;
 		
@@ -703,6 +703,7 @@ public class lvlgenerator : MonoBehaviour {
 		avoidTimer -= Time.deltaTime;
 		GoFog();
 		ChangeWeather();
+		GoLeaves();
 		if ((int)spheretimer == 0) DeactivateSphere();
 		
 		if (Application.loadedLevelName == "tutorial") {

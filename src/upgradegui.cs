@@ -199,7 +199,7 @@ public class upgradegui : MonoBehaviour {
 		if (col == null)
 		{
 			GameObject boom = (GameObject)Instantiate(sph);
-			Death Coin = (Death)sph.GetComponent("Death");
+			Death Coin = (Death)boom.GetComponent("Death");
 			Coin.timer = 2.0f;
 		}		
 	}
@@ -213,7 +213,7 @@ public class upgradegui : MonoBehaviour {
 		{
 			GameObject boom = (GameObject)Instantiate(palochka);
 			boom.AddComponent("Death");
-			Death Coin = (Death)sph.GetComponent("Death");
+			Death Coin = (Death)boom.GetComponent("Death");
 			Coin.timer = 2.0f;
 		}		
 	}
@@ -227,7 +227,7 @@ public class upgradegui : MonoBehaviour {
 		{
 			GameObject boom = (GameObject)Instantiate(rmk);
 			boom.AddComponent("Death");
-			Death Coin = (Death)sph.GetComponent("Death");
+			Death Coin = (Death)boom.GetComponent("Death");
 			Coin.timer = 2.0f;
 		}		
 	}
