@@ -10,16 +10,16 @@ public static class Host {
 	static HashSet<GameObject> started = new HashSet<GameObject> ();
 
 	/// <summary>
-	/// One frame: new objects get Awake, then Start; then every object gets Update, then OnGUI.
+	/// One frame: new objects get Awake, then Start; then every started object gets Update, then OnGUI.
 	/// </summary>
 	public static void Frame () {
 		List<GameObject> fresh = new List<GameObject> ();
 		foreach (GameObject go in Object.FindObjectsOfType (typeof(GameObject))) if (started.Add (go)) fresh.Add (go);
 		foreach (GameObject go in fresh) go.SendMessage ("Awake", SendMessageOptions.DontRequireReceiver);
 		foreach (GameObject go in fresh) go.SendMessage ("Start", SendMessageOptions.DontRequireReceiver);
-		foreach (GameObject go in Object.FindObjectsOfType (typeof(GameObject))) go.SendMessage ("Update", SendMessageOptions.DontRequireReceiver);
+		foreach (GameObject go in Object.FindObjectsOfType (typeof(GameObject))) if (started.Contains (go)) go.SendMessage ("Update", SendMessageOptions.DontRequireReceiver);
 		GUI.drawn.Clear ();
-		foreach (GameObject go in Object.FindObjectsOfType (typeof(GameObject))) go.SendMessage ("OnGUI", SendMessageOptions.DontRequireReceiver);
+		foreach (GameObject go in Object.FindObjectsOfType (typeof(GameObject))) if (started.Contains (go)) go.SendMessage ("OnGUI", SendMessageOptions.DontRequireReceiver);
 		Input.buttonDown = null;
 		Input.keyDown = KeyCode.None;
 	}
