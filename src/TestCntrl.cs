@@ -13,7 +13,7 @@ public class TestCntrl : MonoBehaviour {
 	public bool fifthM;
 	public bool sixthM;
 	public bool playF;
-	public string[] messages = new string[6];
+	public string[] messages;
 	int stage = -1;
 
 	void Update () {

@@ -43,14 +43,6 @@ namespace UnityEngine {
 			pixels = new Color[width * height];
 		}
 
-		public Color[] GetPixels () {
-			return (Color[])pixels.Clone ();
-		}
-
-		public void SetPixels (Color[] colors) {
-			pixels = (Color[])colors.Clone ();
-		}
-
 		public Color GetPixel (int x, int y) {
 			return pixels[y * width + x];
 		}

@@ -104,7 +104,7 @@ namespace UnityEngine {
 		}
 
 		public Ray ScreenPointToRay (Vector3 position) {
-			return new Ray (ScreenToWorldPoint (position), new Vector3 (0, 0, 1));
+			return new Ray (ScreenToWorldPoint (position));
 		}
 	}
 

@@ -94,13 +94,14 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>
+	/// A ray from the camera, straight along +z.
+	/// </summary>
 	public struct Ray {
 		public Vector3 origin;
-		public Vector3 direction;
 
-		public Ray (Vector3 origin, Vector3 direction) {
+		public Ray (Vector3 origin) {
 			this.origin = origin;
-			this.direction = direction;
 		}
 	}
 
