@@ -39,5 +39,9 @@ public class ImageTests {
 			Assert.Equal (pixelated.GetPixel (10, 10), pixelated.GetPixel (10 + i, 19 - i));
 		}
 		Assert.NotEqual (pixelated.GetPixel (0, 0), pixelated.GetPixel (10, 10));
+		ex.tex = new Texture2D (4, 2);
+		for (int i = 0; i < 8; i++) ex.tex.SetPixel (i % 4, i / 4, new Color (i / 7f, 0.5f, 1 - i / 7f));
+		pixelated = Click ("Pixelate");
+		for (int i = 0; i < 8; i++) Assert.Equal (pixelated.GetPixel (0, 0), pixelated.GetPixel (i % 4, i / 4));
 	}
 }
