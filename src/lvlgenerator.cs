@@ -387,6 +387,7 @@ public class lvlgenerator : MonoBehaviour {
 				  
 					VectorLine line = new VectorLine("MyLine", points, linemat, 16.0f);
 				    Color myColor = Color.white;
+					VectorLine.Destroy(ref line);
 					line = VectorLine.SetLine(myColor, 0.25f, new Vector2 (scr.x, scr.y), new Vector2 (scrMP.x, scrMP.y));
 					
 					line.SetColor(myColor);
@@ -571,7 +572,7 @@ public class lvlgenerator : MonoBehaviour {
 		tmesh1.enabled = false;
 		
 		if (PlayerPrefs.GetInt("sound") == 0) {
-			AudioListener.volume = 100f;
+			AudioListener.volume = 1f;
 		}
 	}
 	
@@ -682,7 +683,6 @@ public class lvlgenerator : MonoBehaviour {
 			DeactivateSphere();
 			// Lives is held at -1 once the player is dead.
 			lives = -1;
-			timerDead -= Time.deltaTime;
 			// playFirst ensures the lose text and WritePars happen only once. After that, the next
 			// tap loads the menu.
 			if ((playFirst == false) && (timerDead < 0)) {
@@ -726,6 +726,7 @@ public class lvlgenerator : MonoBehaviour {
 		if (beealive) {
 			MilesUpdate();
 		}
+		if (beealive == false) timerDead -= Time.deltaTime;
 		HitSmth();
 		GameObject[] sgn = GameObject.FindGameObjectsWithTag("enemy");
 		// The cap counts every object tagged "enemy", including bees spawned by RegenBee.

@@ -112,7 +112,7 @@ public class LevelTests {
 		Host.Tap (748, 420);
 		Assert.True (Shown ("pause_on"));
 		Assert.False (Shown ("pause_off"));
-		Assert.Equal (100, AudioListener.volume);
+		Assert.Equal (1, AudioListener.volume);
 		Assert.Equal (1, lvl.hits);
 	}
 

@@ -13,10 +13,10 @@ public class UpgradeTests {
 
 	[Fact]
 	public void PurchaseSpendsPointsRaisesTheGradeAndPlaysTheAnimation () {
-		Open (1000);
+		Open (1900);
 		Host.Run (2);
 		Host.Click ("", 1);
-		Assert.Equal (500, PlayerPrefs.GetInt ("points"));
+		Assert.Equal (1400, PlayerPrefs.GetInt ("points"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("grade0"));
 		Host.Frame ();
 		Assert.Contains (GUI.drawn, d => d.text == "1000 points");
@@ -25,6 +25,9 @@ public class UpgradeTests {
 		Assert.NotNull (GameObject.FindGameObjectWithTag ("pal"));
 		Host.Run (0.6f);
 		Assert.Null (GameObject.FindGameObjectWithTag ("pal"));
+		Host.Click ("", 2);
+		Host.Run (1.5f);
+		Assert.NotNull (GameObject.FindGameObjectWithTag ("shield"));
 	}
 
 	[Fact]

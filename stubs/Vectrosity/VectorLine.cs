@@ -49,6 +49,13 @@ namespace Vectrosity {
 			return line;
 		}
 
+		/// <summary>
+		/// Releases the line; this stand-in's lines hold no scene object.
+		/// </summary>
+		public static void Destroy (ref VectorLine line) {
+			line = null;
+		}
+
 		public void SetColor (Color color) {
 			this.color = color;
 		}
