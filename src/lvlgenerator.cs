@@ -108,7 +108,7 @@ public class lvlgenerator : MonoBehaviour {
 	void Awake() {
 		// -1 uses the platform's default frame rate. The screen is kept from dimming during play.
 		Application.targetFrameRate = -1;
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	void DeactivateSphere() {
@@ -195,7 +195,7 @@ public class lvlgenerator : MonoBehaviour {
 			isLis = ! isLis;
 			// Leaves stay on for 10 s and off for 50 s.
 			if (isLis) {
-			  lisTimer = 10;
+			  lisTimer = c_lisTimer;
 			} else {
 			  lisTimer = 50;
 			}
@@ -254,9 +254,7 @@ public class lvlgenerator : MonoBehaviour {
 			// so x falls in -10..9 and y in -4..3.
 			for (int i=0; i < beeCnt - beesnum; i++) {
 				GameObject holderBee = (GameObject) Instantiate(Bbee);
-				Vector3 ttt;
-				ttt = new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-4, 4), 0);
-				holderBee.transform.position = ttt;
+				holderBee.transform.position = new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-4, 4), 0);
 			}
 			delaySpwn = 5;
 		}
@@ -353,9 +351,9 @@ public class lvlgenerator : MonoBehaviour {
 			// The pause button's screen rectangle, in pixels from the bottom-left. For example, at
 			// 1920x1080, buttonsize is 108, so x runs from 1707 to 1869 and y from 864 to 1026.
 			// Taps inside it never fire a shot.
-			Vector4 sizePauseButton = new Vector4(sizex-sizex/9, sizex-sizex/9+3*buttonsize/2-0, sizey-sizey/20, sizey-sizey/20-3*buttonsize/2);
+			Vector4 sizePauseButton = new Vector4(sizex-sizex/9, sizex-sizex/9+3*buttonsize/2, sizey-sizey/20, sizey-sizey/20-3*buttonsize/2);
             Debug.Log(sizePauseButton);
-			 if ((Input.mousePosition.x >= sizex - sizex/9) && (Input.mousePosition.x <= (sizex-sizex/9+3*buttonsize/2-0)) && (Input.mousePosition.y >= (sizey - sizey/20-3*buttonsize/2)) && (Input.mousePosition.y <= (sizey-sizey/20))) {
+			 if ((Input.mousePosition.x >= sizex - sizex/9) && (Input.mousePosition.x <= (sizex-sizex/9+3*buttonsize/2)) && (Input.mousePosition.y >= (sizey - sizey/20-3*buttonsize/2)) && (Input.mousePosition.y <= (sizey-sizey/20))) {
 				 return;
 			 }
 			
@@ -363,15 +361,13 @@ public class lvlgenerator : MonoBehaviour {
 			if (go==null)  {
 				return;
 			}
-			beefly my_bee = (beefly) go.GetComponent("beefly");
 			hits--;
 			// In the tutorial the shot is refunded, so hits never goes down there.
 			if (Application.loadedLevelName == "tutorial") {
 				hits++;
 			}
 			AudioSource.PlayClipAtPoint(laser_snd, new Vector3(5, 1, 2));
-			Vector3 scr = new Vector3(0, 0, 0);
-			scr = Camera.main.WorldToScreenPoint(go.transform.position);
+			Vector3 scr = Camera.main.WorldToScreenPoint(go.transform.position);
 			
 			Debug.Log("Huy");
 			Vector3 scrMP;
@@ -538,9 +534,9 @@ public class lvlgenerator : MonoBehaviour {
 		
 		GameObject go1 = GameObject.FindGameObjectWithTag("Player");
 		beefly bfly1 = (beefly) go1.GetComponent("beefly");
-		bfly1.lives = 1*grades[2];
+		bfly1.lives = grades[2];
 		lives = bfly1.lives;
-		bfly1.hits = 1*grades[0];
+		bfly1.hits = grades[0];
 		hits = bfly1.hits;
 		Debug.Log("----HUYHUYUHUYHU------");
 		Debug.Log(lives);
@@ -736,7 +732,6 @@ public class lvlgenerator : MonoBehaviour {
 			spZ = false;
 		}
         
-		string key = "";
 		// numTimers must not exceed the lengths of spTimers or my_spdrs. The tutorial sets it to 0
 		// to stop all timed spawns.
 		for (int i = 0; i < numTimers; i++) {
@@ -746,21 +741,17 @@ public class lvlgenerator : MonoBehaviour {
 			// the level table.
 			if (spTimers[i] <= 0 && spZ) {
 				
-				GameObject myClone;
-				myClone = (GameObject) Instantiate(my_spdrs[i]);
+				GameObject myClone = (GameObject) Instantiate(my_spdrs[i]);
 				
-				Vector3 scrBL;
-				Vector3 scrTR;
 				// Spawns fall inside the middle 68% of the screen on each axis, between 20 and 30
 				// units from the camera.
-				scrBL = Camera.main.ScreenToWorldPoint(new Vector3 (sizex*kxLo, sizey*kyLo, 20));
-				scrTR = Camera.main.ScreenToWorldPoint(new Vector3 (sizex*kxHi, sizey*kyHi, 30));
-				Vector3 myposy  = new Vector3 (UnityEngine.Random.Range(scrBL.x, scrTR.x), UnityEngine.Random.Range(scrBL.y, scrTR.y), UnityEngine.Random.Range(scrBL.z, scrTR.z));
-				myClone.transform.position = myposy;
+				Vector3 scrBL = Camera.main.ScreenToWorldPoint(new Vector3 (sizex*kxLo, sizey*kyLo, 20));
+				Vector3 scrTR = Camera.main.ScreenToWorldPoint(new Vector3 (sizex*kxHi, sizey*kyHi, 30));
+				myClone.transform.position = new Vector3 (UnityEngine.Random.Range(scrBL.x, scrTR.x), UnityEngine.Random.Range(scrBL.y, scrTR.y), UnityEngine.Random.Range(scrBL.z, scrTR.z));
 				
 				game my_game = (game) myClone.GetComponent("game");
 				my_game.Set(table);
-				key = (i+1).ToString();
+				string key = (i+1).ToString();
 				spTimers[i] = float.Parse(table["timer"+key].ToString());
 			} else {
 				spTimers[i] -= Time.deltaTime;
