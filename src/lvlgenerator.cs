@@ -61,7 +61,7 @@ public class lvlgenerator : MonoBehaviour {
 	public Texture2D abila2;
 	public Texture2D abila3;
 	
-	bool spZ = true;
+	bool canSpawn = true;
 	public float kxLo = 0.16f;
 	public float kxHi = 0.84f;
 	public float kyLo = 0.16f;
@@ -90,8 +90,8 @@ public class lvlgenerator : MonoBehaviour {
 	public GameObject Bbee;
 	private float delaySpwn = 5;
 	private bool playFirst;
-	bool chet;
-	bool a_chet;
+	bool isPaused;
+	bool armorOn;
 	private int[] grades = new int[3];
 	private float tutXlo = Screen.width;
 	private float tutXhi;
@@ -99,7 +99,7 @@ public class lvlgenerator : MonoBehaviour {
 	private float tutTimer;
 	public float avoidTimer = 10;
  	public GameObject tutPrefab;
-	GameObject ty;
+	GameObject tutObj;
 	
 	bool pause;
 	bool armor;
@@ -346,7 +346,7 @@ public class lvlgenerator : MonoBehaviour {
 		checkArmor();
 		if (armor) return; 		
 		
-		if ((Input.GetButtonDown("Fire1")) && (hits > 0) && (chet == false) && (shotTimer <= 0)) {
+		if ((Input.GetButtonDown("Fire1")) && (hits > 0) && (isPaused == false) && (shotTimer <= 0)) {
 			Debug.Log(Input.mousePosition);
 			// The pause button's screen rectangle, in pixels from the bottom-left. For example, at
 			// 1920x1080, buttonsize is 108, so x runs from 1707 to 1869 and y from 864 to 1026.
@@ -406,8 +406,8 @@ public class lvlgenerator : MonoBehaviour {
 			  }
 			  // The explosion is spawned at whatever was hit, before the enemy tag check, so it
 			  // also appears on objects that are not enemies.
-			  GameObject holder_ = (GameObject) Instantiate(vzriv);
-			  holder_.transform.position = a1.transform.position;
+			  GameObject explosion = (GameObject) Instantiate(vzriv);
+			  explosion.transform.position = a1.transform.position;
 			  beefly bfly = (beefly) a1.GetComponent("beefly");
 			  
 			  if (a1.tag != "enemy") return;
@@ -417,13 +417,13 @@ public class lvlgenerator : MonoBehaviour {
 				  bfly.EnemyBeeDeath();
 			  } else {
 				  PlayerPrefs.SetInt("sgn_kill", PlayerPrefs.GetInt("sgn_kill")+1);
-				  game sygnal = (game) a1.GetComponent("game");
+				  game signal = (game) a1.GetComponent("game");
 				  // Each kill is counted twice: once in the overall counter and once in a counter
 				  // keyed by spawner type, e.g. "sgn_kill2".
-				  PlayerPrefs.SetInt("sgn_kill"+sygnal.sptype.ToString(), PlayerPrefs.GetInt("sgn_kill"+sygnal.sptype.ToString())+1);
+				  PlayerPrefs.SetInt("sgn_kill"+signal.sptype.ToString(), PlayerPrefs.GetInt("sgn_kill"+signal.sptype.ToString())+1);
 				  DestroyObject(a1);
-				  Debug.Log("sgn_kill"+sygnal.sptype.ToString());
-				  Debug.Log(PlayerPrefs.GetInt("sgn_kill"+sygnal.sptype.ToString()));
+				  Debug.Log("sgn_kill"+signal.sptype.ToString());
+				  Debug.Log(PlayerPrefs.GetInt("sgn_kill"+signal.sptype.ToString()));
 			  }
 			} 
 			
@@ -494,7 +494,7 @@ public class lvlgenerator : MonoBehaviour {
 	void Start () {
 		ActivateSphere();
 		if (Application.loadedLevelName != "tutorial") {
-			a_chet = true;
+			armorOn = true;
 		}
 		double sz = Screen.width;
 		
@@ -526,11 +526,11 @@ public class lvlgenerator : MonoBehaviour {
 		}
 		 		
 		GameObject go = GameObject.FindGameObjectWithTag("shield");
-		HideObj bfly = (HideObj) go.GetComponent("HideObj");
+		HideObj shield = (HideObj) go.GetComponent("HideObj");
 		// The shield lasts 10 s per level of grades[1]. Hits and lives below are taken straight
 		// from grades[0] and grades[2], so the tutorial starts with one hit and no shield or lives.
-		bfly.timer = 10*grades[1];
-		spheretimer = bfly.timer;
+		shield.timer = 10*grades[1];
+		spheretimer = shield.timer;
 		
 		GameObject go1 = GameObject.FindGameObjectWithTag("Player");
 		beefly bfly1 = (beefly) go1.GetComponent("beefly");
@@ -635,33 +635,33 @@ public class lvlgenerator : MonoBehaviour {
 		GUI.Label(new Rect(sizex/15, sizey/13, 19*buttonsize/3, 3*buttonsize), days+"-th day \n"+(points+starBonus)+" points \n"+((int)(miles))+" miles");
 		
 		
-		if (armor && a_chet== false) {
+		if (armor && armorOn== false) {
 			OnArmorOn();
-			a_chet = !a_chet;
+			armorOn = !armorOn;
 			armor=false;
-		} else if(armor && a_chet == true) {
+		} else if(armor && armorOn == true) {
 			OnArmorOff();
-			a_chet = !a_chet;
+			armorOn = !armorOn;
 			armor=false;
 		}
 		
-		if (pause && chet == false) {
+		if (pause && isPaused == false) {
 			Debug.Log(hits);
 			
 			// The message goes to every GameObject, this one included, whose OnPauseGame swaps the
-			// pause sprites. While paused, chet blocks shooting.
+			// pause sprites. While paused, no shot is fired.
 			object[] objs = FindObjectsOfType(typeof(GameObject));
 			foreach (GameObject o in objs) {
 				o.SendMessage("OnPauseGame", SendMessageOptions.DontRequireReceiver);
 			}
-			chet = !chet;
+			isPaused = !isPaused;
 			pause = false;
-		} else if( pause && chet == true) {
+		} else if( pause && isPaused == true) {
 			object[] objs = FindObjectsOfType(typeof(GameObject));
 			foreach (GameObject o in objs) {
 				o.SendMessage("OnResumeGame", SendMessageOptions.DontRequireReceiver);
 			}
-			chet = !chet;
+			isPaused = !isPaused;
 			pause = false;
 		}
  	}
@@ -713,7 +713,7 @@ public class lvlgenerator : MonoBehaviour {
 		}
  		// Outside the tutorial this flag starts true, so the shield drains from the first frame.
  		// In the tutorial it drains only after the armor toggle is switched on.
- 		if (a_chet == true) {
+ 		if (armorOn == true) {
 			spheretimer -= Time.deltaTime;
 		}
 		if (spheretimer < 0) {
@@ -727,9 +727,9 @@ public class lvlgenerator : MonoBehaviour {
 		GameObject[] sgn = GameObject.FindGameObjectsWithTag("enemy");
 		// The cap counts every object tagged "enemy", including bees spawned by RegenBee.
 		if (sgn.Length < sgn_max) {
-			spZ = true;
+			canSpawn = true;
 		} else {
-			spZ = false;
+			canSpawn = false;
 		}
         
 		// numTimers must not exceed the lengths of spTimers or my_spdrs. The tutorial sets it to 0
@@ -739,7 +739,7 @@ public class lvlgenerator : MonoBehaviour {
 			// While the enemy cap is reached, the timers keep counting below zero, so each spawner
 			// fires on the first frame there is room. Once it fires, its timer is reloaded from
 			// the level table.
-			if (spTimers[i] <= 0 && spZ) {
+			if (spTimers[i] <= 0 && canSpawn) {
 				
 				GameObject myClone = (GameObject) Instantiate(my_spdrs[i]);
 				
@@ -780,7 +780,7 @@ public class lvlgenerator : MonoBehaviour {
 				tut.firstM = false;
 				tut.playF = false;
 				tut.secondM = true;
-				ty = (GameObject)Instantiate(tutPrefab);
+				tutObj = (GameObject)Instantiate(tutPrefab);
 			}
 		} 
 		if (tut.secondM && tut.playF ) {
@@ -795,7 +795,7 @@ public class lvlgenerator : MonoBehaviour {
 				tut.secondM = false;
 				tut.playF = false;
 				tut.thirdM = true;
-				DestroyObject(ty);
+				DestroyObject(tutObj);
 				// The next stage requires surviving 20 s.
 				avoidTimer = 20;
 			}
@@ -814,17 +814,17 @@ public class lvlgenerator : MonoBehaviour {
 			numTimers = 0;
 		}
 		if (tut.fifthM && tut.playF) {
-			GameObject[] object_1 = GameObject.FindGameObjectsWithTag("enemy");
-			int cnt_balls = 0;
-			for (int i = 0; i < object_1.Length; i++) {
-			beefly c = (beefly) object_1[i].GetComponent("beefly");
+			GameObject[] sgn = GameObject.FindGameObjectsWithTag("enemy");
+			int beesnum = 0;
+			for (int i = 0; i < sgn.Length; i++) {
+			beefly c = (beefly) sgn[i].GetComponent("beefly");
 			if (c != null && c.who == "ai") {
-				cnt_balls++;
+				beesnum++;
 				}
 			}
 			// armA is set by OnArmorOn and never cleared, so any earlier armor activation
 			// satisfies this check.
-			if (cnt_balls == 0 && armA == true) {
+			if (beesnum == 0 && armA == true) {
 				tut.fifthM = false;
 				tut.playF = false;
 				tut.sixthM = true;
