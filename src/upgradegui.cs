@@ -91,7 +91,7 @@ public class upgradegui : MonoBehaviour {
 		if(PlayerPrefs.HasKey("miles"))
 		{
 			// Miles are stored as an int, so any fraction is lost between sessions.
-			miles =(float)PlayerPrefs.GetInt("miles");
+			miles = PlayerPrefs.GetInt("miles");
 		}
 		else
 		{
@@ -144,13 +144,13 @@ public class upgradegui : MonoBehaviour {
 	/// </summary>
 	void WritePars()
 	{
-		PlayerPrefs.SetInt("points", (int)points);
-		PlayerPrefs.SetInt("days", (int)days);
+		PlayerPrefs.SetInt("points", points);
+		PlayerPrefs.SetInt("days", days);
 		PlayerPrefs.SetInt("miles", (int)miles);
-		PlayerPrefs.SetInt("grade0", (int)grades[0]);
-		PlayerPrefs.SetInt("grade1", (int)grades[1]);
-		PlayerPrefs.SetInt("grade2", (int)grades[2]);
-		PlayerPrefs.SetInt("sound", (int)sndBtn);
+		PlayerPrefs.SetInt("grade0", grades[0]);
+		PlayerPrefs.SetInt("grade1", grades[1]);
+		PlayerPrefs.SetInt("grade2", grades[2]);
+		PlayerPrefs.SetInt("sound", sndBtn);
 	}
 	
 	void Start (){
@@ -162,11 +162,11 @@ public class upgradegui : MonoBehaviour {
 		if (Screen.height<minResolution)
 			minResolution = Screen.height;
 		largeFont = new GUIStyle();
-		largeFont.fontSize = (int)((double)32 * minResolution / (double) 600);
+		largeFont.fontSize = (int)(32 * minResolution / 600);
 		
-		mybuttonskin.label.fontSize = (int)((double)20 * minResolution / (double) 600);
-		mybuttonskin.button.fontSize = (int)((double)28 * minResolution / (double) 600);	
-		skinupgrade.label.fontSize = (int)((double)16 * minResolution / (double) 600);
+		mybuttonskin.label.fontSize = (int)(20 * minResolution / 600);
+		mybuttonskin.button.fontSize = (int)(28 * minResolution / 600);	
+		skinupgrade.label.fontSize = (int)(16 * minResolution / 600);
 		
 		//расчет размера для параллакса
 		double vsize = Camera.main.orthographicSize * 2;
@@ -174,8 +174,7 @@ public class upgradegui : MonoBehaviour {
 		// width follows the screen aspect.
 		double hsize = vsize * Screen.width / Screen.height;
 		
-		Vector3 tempV3 = new Vector3((float)hsize, (float)vsize, 1);
-		j1.localScale = tempV3;
+		j1.localScale = new Vector3((float)hsize, (float)vsize, 1);
 		
 		ReadPars();
 		// The level fields must be copied after ReadPars, or they keep their field defaults.
@@ -199,8 +198,8 @@ public class upgradegui : MonoBehaviour {
 		if (col == null)
 		{
 			GameObject boom = (GameObject)Instantiate(sph);
-			Death Coin = (Death)boom.GetComponent("Death");
-			Coin.timer = 2.0f;
+			Death death = (Death)boom.GetComponent("Death");
+			death.timer = 2.0f;
 		}		
 	}
 	void MakeAnimationBak()
@@ -213,8 +212,8 @@ public class upgradegui : MonoBehaviour {
 		{
 			GameObject boom = (GameObject)Instantiate(palochka);
 			boom.AddComponent("Death");
-			Death Coin = (Death)boom.GetComponent("Death");
-			Coin.timer = 2.0f;
+			Death death = (Death)boom.GetComponent("Death");
+			death.timer = 2.0f;
 		}		
 	}
 	
@@ -227,8 +226,8 @@ public class upgradegui : MonoBehaviour {
 		{
 			GameObject boom = (GameObject)Instantiate(rmk);
 			boom.AddComponent("Death");
-			Death Coin = (Death)boom.GetComponent("Death");
-			Coin.timer = 2.0f;
+			Death death = (Death)boom.GetComponent("Death");
+			death.timer = 2.0f;
 		}		
 	}
 	
