@@ -23,7 +23,7 @@ public class TasksInt : MonoBehaviour {
 	/// PlayerPrefs counter keys. A task's target for counter k is stored in tHash under k plus the
 	/// task index.
 	/// </summary>
-	private string[] my_var = {"sgn_kill", "bee_kill", "die0_", "die1_", "die2_", "sgn_kill0", "sgn_kill1", "sgn_kill2", "miles_", "armore", "stars"};
+	private string[] counters = {"sgn_kill", "bee_kill", "die0_", "die1_", "die2_", "sgn_kill0", "sgn_kill1", "sgn_kill2", "miles_", "armore", "stars"};
 
 	private void DestroyTasks () {
 		GameObject[] obj = GameObject.FindGameObjectsWithTag ("ramka");
@@ -61,17 +61,17 @@ public class TasksInt : MonoBehaviour {
 	/// </summary>
 	private void RecalcTasks() {
 		for (int i = 0; i < tasks; ++i) {
-			bool a = true;
-			for(int j = 0; j < my_var.Length; ++j) {
-				if (tHash[my_var[j] + i.ToString ()] != null) {
+			bool done = true;
+			for(int j = 0; j < counters.Length; ++j) {
+				if (tHash[counters[j] + i.ToString ()] != null) {
 					Debug.Log("Pedulya");
-					if (int.Parse (tHash[my_var[j] + i.ToString ()].ToString()) > PlayerPrefs.GetInt (my_var[j])) {
-						a = false;
+					if (int.Parse (tHash[counters[j] + i.ToString ()].ToString()) > PlayerPrefs.GetInt (counters[j])) {
+						done = false;
 					}
 				}
 			}
-			Debug.Log (a);
-			if (a) {
+			Debug.Log (done);
+			if (done) {
 				PlayerPrefs.SetInt("task" + i.ToString (), 1);
 			}
 		}
@@ -82,8 +82,8 @@ public class TasksInt : MonoBehaviour {
 	/// </summary>
 	private void InitChal() {
 		PlayerPrefs.SetInt ("IC", 0);
-		for (int i = 0; i < my_var.Length; ++i) {
-			PlayerPrefs.SetInt(my_var[i], 0);
+		for (int i = 0; i < counters.Length; ++i) {
+			PlayerPrefs.SetInt(counters[i], 0);
 		}
 	}
 
@@ -98,7 +98,7 @@ public class TasksInt : MonoBehaviour {
 	/// siblings until the next &lt;name&gt;.
 	/// </summary>
 	public void ReadLvlParam(string txt, string task_num) {
-		bool ugadano = false;
+		bool matched = false;
 		XmlDocument xDoc = new XmlDocument();
 		// Stops DTDs and external entities in the XML from being resolved.
 		xDoc.XmlResolver = null;
@@ -109,12 +109,12 @@ public class TasksInt : MonoBehaviour {
 			foreach(XmlNode levelparam in levelcontent) {
 				if (levelparam.Name == "name") {
 					if (levelparam.InnerText != txt) {
-						ugadano = false;
+						matched = false;
 					}
 					else {
-						ugadano = true;
+						matched = true;
 					}
-				} else if (ugadano) {
+				} else if (matched) {
 					if (levelparam.Name == "text"){
 						string s;
 						string temp = levelparam.InnerText;
@@ -193,43 +193,43 @@ public class TasksInt : MonoBehaviour {
 	/// Needs objects tagged n0.. up to n{tasks-1}. A literal "\n" in the text becomes a line break.
 	/// </summary>
 	private void ShowTasks() {
-		GameObject hh = GameObject.FindGameObjectWithTag ("shop");
+		GameObject panel = GameObject.FindGameObjectWithTag ("shop");
 		for (int i = 0; i < tasks; ++i) {
-			GameObject h = GameObject.FindGameObjectWithTag("n" + i.ToString());
-			GameObject no = h.transform.Find("no").gameObject;
+			GameObject frame = GameObject.FindGameObjectWithTag("n" + i.ToString());
+			GameObject no = frame.transform.Find("no").gameObject;
 			SpriteRenderer noR = (SpriteRenderer)no.GetComponent ("SpriteRenderer");
 			if (PlayerPrefs.GetInt("task" + i.ToString()) == 1) {
 				noR.enabled = false;
 			}else {
 				noR.enabled = true;
 			}
-			GameObject yes = h.transform.Find("yes").gameObject;
+			GameObject yes = frame.transform.Find("yes").gameObject;
 			SpriteRenderer yesR = (SpriteRenderer)yes.GetComponent ("SpriteRenderer");
 			if (PlayerPrefs.GetInt("task" + i.ToString()) == 1) {
 				yesR.enabled = true;
 			}else {
 				yesR.enabled = false;
 			}
-			GameObject our = h.transform.GetChild(0).gameObject;
-			TextMesh mS = (TextMesh)our.GetComponent("TextMesh");
-			string pz = (string)tHash["text" + i.ToString()];
-			pz = pz.Replace ("\\n", "\n");
-			mS.text = pz;
-			h.transform.parent = hh.transform;
+			GameObject label = frame.transform.GetChild(0).gameObject;
+			TextMesh labelMesh = (TextMesh)label.GetComponent("TextMesh");
+			string text = (string)tHash["text" + i.ToString()];
+			text = text.Replace ("\\n", "\n");
+			labelMesh.text = text;
+			frame.transform.parent = panel.transform;
 		}
 	}
 	private void TaskGOset(float x1, float x2) {
-		GameObject zzz = GameObject.FindGameObjectWithTag ("shop");
-		TaskMove wfwf = (TaskMove)zzz.GetComponent ("TaskMove");
-		wfwf.dstYU = x1;
-		wfwf.dstYD = x2;
+		GameObject panel = GameObject.FindGameObjectWithTag ("shop");
+		TaskMove move = (TaskMove)panel.GetComponent ("TaskMove");
+		move.dstYU = x1;
+		move.dstYD = x2;
 	}
 
 	private void TaskGOget(out float x1, out float x2) {
-		GameObject zzz = GameObject.FindGameObjectWithTag ("shop");
-		TaskMove wfwf = (TaskMove)zzz.GetComponent ("TaskMove");
-		x1 = wfwf.dstYU;
-		x2 = wfwf.dstYD;
+		GameObject panel = GameObject.FindGameObjectWithTag ("shop");
+		TaskMove move = (TaskMove)panel.GetComponent ("TaskMove");
+		x1 = move.dstYU;
+		x2 = move.dstYD;
 	}
 
 	/// <summary>
@@ -240,10 +240,9 @@ public class TasksInt : MonoBehaviour {
 		Debug.Log ("huii");
 		Debug.Log (PlayerPrefs.GetInt ("die1_"));
 		if (PlayerPrefs.GetInt ("istut") >= 1) {
-			GameObject dobvr = (GameObject)Instantiate(gbn);
+			GameObject panel = (GameObject)Instantiate(gbn);
 			if (PlayerPrefs.GetInt ("istut") == 1) {
-				Vector3 newt = new Vector3 (dobvr.transform.position.x, dobvr.transform.position.y + 5.0f, dobvr.transform.position.z);
-				dobvr.transform.position = newt;
+				panel.transform.position = new Vector3 (panel.transform.position.x, panel.transform.position.y + 5.0f, panel.transform.position.z);
 				TaskGOset (0.0f, 5.0f);
 				PlayerPrefs.SetInt ("istut", 2);
 			}
@@ -278,12 +277,12 @@ public class TasksInt : MonoBehaviour {
 	/// reward, draws new tasks and slides the panel back.
 	/// </summary>
 	void Update () {
-		float one = 0.0f;
-		float two = 0.0f;
+		float dstYU = 0.0f;
+		float dstYD = 0.0f;
 		if (PlayerPrefs.GetInt ("istut") >= 1) {
-			TaskGOget (out one, out two);
+			TaskGOget (out dstYU, out dstYD);
 		}
-		if (one <= 0 && two <= 0 && PlayerPrefs.GetInt("istut") == 3) {
+		if (dstYU <= 0 && dstYD <= 0 && PlayerPrefs.GetInt("istut") == 3) {
 			Debug.Log("Privetddd");
 			// The round is raised before PickupTasks so the new targets use the larger value.
 			PlayerPrefs.SetInt ("tasks", PlayerPrefs.GetInt ("tasks") + 1);
