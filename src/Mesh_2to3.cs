@@ -19,22 +19,22 @@ public class Mesh_2to3 : MonoBehaviour {
 	void PointsSort()
 	{
 		float[] angls= new float[verts1_.Length];	
-		int[] llll= new int[verts1_.Length];
-		int[] IN_= new int[verts1_.Length];
+		int[] order= new int[verts1_.Length];
+		int[] inverse= new int[verts1_.Length];
 
 		for( int i=0; i<angls.Length; i++)
 		{
 			// Atan2(x, y) measures the angle from the +y axis rather than +x, in degrees. Only the
 			// resulting order matters.
-			angls[i]= Mathf.Atan2( verts1_[i].x, verts1_[i].y)*360.0f/(2.0f*Mathf.PI);
-			llll[i]= i;
+			angls[i]= Mathf.Atan2( verts1_[i].x, verts1_[i].y)*Mathf.Rad2Deg;
+			order[i]= i;
 		}
 
-		bool qw1=true;
+		bool swapped=true;
 	
-		while(qw1)
+		while(swapped)
 		{
-		qw1=false;
+		swapped=false;
 		for( int i=0; i<angls.Length-1; i++)
 		{
 			if( angls[i+1] < angls[i])
@@ -42,30 +42,30 @@ public class Mesh_2to3 : MonoBehaviour {
 				float te1= angls[i];
 				angls[i]= angls[i+1];
 				angls[i+1]=te1;
-				int te2=llll[i];
-				llll[i]= llll[i+1];
-				llll[i+1]=te2;
-				qw1= true;
+				int te2=order[i];
+				order[i]= order[i+1];
+				order[i+1]=te2;
+				swapped= true;
 			}
 		}
 		}
 
 		for( int i=0; i< verts1_.Length; i++)
 		{
-			// IN_ is the inverse of llll: it maps an old vertex index to its sorted position, so
+			// inverse undoes order: it maps an old vertex index to its sorted position, so
 			// the face triangles still point to the same points.
-			IN_[llll[i]]=i;
+			inverse[order[i]]=i;
 		}
 
-		Vector3[] te= new Vector3[verts1_.Length];
+		Vector3[] sorted= new Vector3[verts1_.Length];
 		for(int i=0; i< verts1_.Length; i++)
 		{
-			te[i]= verts1_[llll[i]];
+			sorted[i]= verts1_[order[i]];
 		}
-		verts1_=te;
+		verts1_=sorted;
 		for(int i=0; i< triangles1_.Length; i++)
 		{
-			triangles1_[i]=IN_[triangles1_[i]];
+			triangles1_[i]=inverse[triangles1_[i]];
 		}
 	}
 
@@ -91,7 +91,7 @@ public class Mesh_2to3 : MonoBehaviour {
 		for(int i=0; i< verts1_.Length; i++)
 		{
 			// The front sits at -width and the back at +width, so the solid is 2*width thick.
-			verts1_[i].z= (-1.0f)*width;
+			verts1_[i].z= -width;
 			verts1_[i].x*=size;
 			verts1_[i].y*=size;
 		}
@@ -122,7 +122,7 @@ public class Mesh_2to3 : MonoBehaviour {
 		for(int i=0; i<N; i++)
 		{
 			verts2[i]= verts1_[i];
-			verts2[i].z= (1.0f)*width;
+			verts2[i].z= width;
 		}
 		int [] triangles2= new int[ triangles1_.Length];
 		Debug.Log( triangles1_.Length );

@@ -113,12 +113,12 @@ public class Mesh_2to4 : MonoBehaviour {
 			uv3[2 * i] = uv[i];
 			uv3[2 * i + 1] = uv2[i];
 		}
-		int cobig = verts1_.Length;
+		int count = verts1_.Length;
 
 
 
-		Vector3[] verts2 = new Vector3[cobig];
-		for (int i = 0; i < cobig; ++i) {
+		Vector3[] verts2 = new Vector3[count];
+		for (int i = 0; i < count; ++i) {
 			verts2 [i] = verts1_[i];
 			verts2[i].z = width;
 		}
@@ -134,8 +134,8 @@ public class Mesh_2to4 : MonoBehaviour {
 
 		// Even slots hold face vertex i and odd slots hold back vertex i. uv3 uses the same
 		// layout.
-		Vector3[] vertsfull = new Vector3[2 * cobig];
-		for (int i = 0; i < cobig; ++i) {
+		Vector3[] vertsfull = new Vector3[2 * count];
+		for (int i = 0; i < count; ++i) {
 			vertsfull [2 * i] = verts1_[i];
 			vertsfull [2 * i + 1] = verts2[i];
 		}
@@ -151,17 +151,16 @@ public class Mesh_2to4 : MonoBehaviour {
 		backgr.name = "back";
 		ring.name = "ring";
 
-		int[] backtriangles = new int[(6 * vertsfull.Length)];
-		int kolichestvo = verts1_.Length;
+		int[] ringtriangles = new int[(6 * vertsfull.Length)];
 		// Two triangles per outline edge, and the modulo wraps the last edge to vertex 0. With 4
 		// vertices, i = 6 gives 7, 6, 0 and 7, 0, 1.
-		for (int i = 0; i < 2 * kolichestvo; i+=2) {
-			backtriangles[i * 3 + 2] = i + 1;
-			backtriangles[i * 3 + 1] = i;
-			backtriangles[i * 3] = (i + 2) % (2 * kolichestvo);
-			backtriangles[i * 3 + 5] = i + 1;
-			backtriangles[i * 3 + 4] = (i + 2) % (2 * kolichestvo);
-			backtriangles[i * 3 + 3] = (i + 3) % (2 * kolichestvo);
+		for (int i = 0; i < 2 * count; i+=2) {
+			ringtriangles[i * 3 + 2] = i + 1;
+			ringtriangles[i * 3 + 1] = i;
+			ringtriangles[i * 3] = (i + 2) % (2 * count);
+			ringtriangles[i * 3 + 5] = i + 1;
+			ringtriangles[i * 3 + 4] = (i + 2) % (2 * count);
+			ringtriangles[i * 3 + 3] = (i + 3) % (2 * count);
 		}
 
 
@@ -176,7 +175,7 @@ public class Mesh_2to4 : MonoBehaviour {
 		two_m.uv = uv2;
 
 		kolc_m.vertices = vertsfull;
-		kolc_m.triangles = backtriangles;
+		kolc_m.triangles = ringtriangles;
 		kolc_m.uv = uv3;
 
 		one_m.RecalculateNormals ();
@@ -214,7 +213,7 @@ public class Mesh_2to4 : MonoBehaviour {
 
 		Vector3[] collider_vertices = new Vector3[vertsfull.Length];
 		Vector2[] collider_uvs = new Vector2[vertsfull.Length];
-		int[] triangle_colleider = new int[triangles1_.Length + triangles2.Length + backtriangles.Length];
+		int[] collider_triangles = new int[triangles1_.Length + triangles2.Length + ringtriangles.Length];
 
 
 		for (int i = 0; i < vertsfull.Length; ++i) {
@@ -224,18 +223,18 @@ public class Mesh_2to4 : MonoBehaviour {
 		// Face index i becomes 2i and back index i becomes 2i + 1 in vertsfull, so the collider
 		// reuses the rim vertices.
 		for (int i = 0; i < triangles1_.Length; ++i) {
-			triangle_colleider [i] = triangles1_ [i] * 2;
+			collider_triangles [i] = triangles1_ [i] * 2;
 		}
 
 		for (int i = 0; i < triangles2.Length; ++i) {
-			triangle_colleider [i + triangles1_.Length] = triangles2 [i] * 2 + 1;
+			collider_triangles [i + triangles1_.Length] = triangles2 [i] * 2 + 1;
 		}
 
-		for (int i = 0; i < backtriangles.Length; ++i) {
-			triangle_colleider [i + triangles1_.Length + triangles2.Length] = backtriangles [i];
+		for (int i = 0; i < ringtriangles.Length; ++i) {
+			collider_triangles [i + triangles1_.Length + triangles2.Length] = ringtriangles [i];
 		}
 		coll_m.vertices = collider_vertices;
-		coll_m.triangles = triangle_colleider;
+		coll_m.triangles = collider_triangles;
 		coll_m.uv = collider_uvs;
 		coll_m.RecalculateNormals ();
 		gameObject.AddComponent ("MeshFilter");
