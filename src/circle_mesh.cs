@@ -21,9 +21,7 @@ public class circle_mesh : MonoBehaviour {
 		// Even slots are at +width and odd slots at -width. The angle runs from +Y toward +X.
 		for (int i = 0; i < 2 *num; i+=2) {
 
-			float cosa = Mathf.Cos (Mathf.Deg2Rad * angle);
-			Vector3 posvert;
-			posvert = new Vector3();
+			Vector3 posvert = new Vector3();
 			posvert.x = size * Mathf.Sin (Mathf.Deg2Rad * angle);
 			posvert.y = size * Mathf.Cos (Mathf.Deg2Rad * angle);
 			posvert.z = width;
